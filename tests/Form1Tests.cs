@@ -29,6 +29,11 @@ namespace EDIInstall5.Tests
         private string eulaButton = "button1";
         private Form1 form;
 
+        static Form1Tests()
+        {
+            Environment.SetEnvironmentVariable("PATH", Stubs + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
+        }
+
         public Form1Tests()
         {
             updates = Path.Combine(work, "server", "updates5");
@@ -52,7 +57,6 @@ namespace EDIInstall5.Tests
                 catch (SocketException) when (tries < 100) { System.Threading.Thread.Sleep(100); }
             }
             WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", port);
-            Environment.SetEnvironmentVariable("PATH", Stubs + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
             Registry.SetValue(@"HKEY_CURRENT_USER\Software\Medisoft", "Root Data Path", root);
         }
 
