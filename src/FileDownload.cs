@@ -86,7 +86,14 @@ namespace EDIInstall5
             using (WebClient wb = new WebClient())
             {
                 System.IO.Directory.CreateDirectory(DestinationTemp);
-                wb.DownloadFile(new Uri(SourceURL), DestinationTemp + Filename);
+                try
+                {
+                    wb.DownloadFile(new Uri(SourceURL), DestinationTemp + Filename);
+                }
+                catch (WebException)
+                {
+                    return filecopied;
+                }
             }
             if (CheckSumFile != "")
             {

@@ -58,7 +58,7 @@ namespace EDIInstall5
             progressBar1.Value = 1;
             progressBar1.Step = 1;
             string exepath;
-            string rootdatapath = ((string)Microsoft.Win32.Registry.GetValue(@"HKEY_CURRENT_USER\Software\Medisoft", "Root Data Path", "FAILED")) + "\\";
+            string rootdatapath = ((string)Microsoft.Win32.Registry.GetValue(@"HKEY_CURRENT_USER\Software\Medisoft", "Root Data Path", null)) + "\\";
             richTextBox1.Text += "Root Data Path : " + rootdatapath + "\n";
             if (rootdatapath == "\\")
             {
@@ -95,6 +95,9 @@ namespace EDIInstall5
                     else
                     {
                         richTextBox1.Text += String.Format("\t Checksum Failed : {0}\n", AgreementFile);
+                        richTextBox1.Text += "Install Canceled. \n";
+                        progressBar1.Value = progressBar1.Maximum;
+                        return;
                     }
                 }
                 progressBar1.PerformStep();
@@ -105,7 +108,7 @@ namespace EDIInstall5
                 using (FileDownload fdown = new FileDownload())
                 {
                     fdown.SourceURL = dlSrcDir + BinFile;
-                    fdown.Destination = textBox1.Text;
+                    fdown.Destination = textBox1.Text + @"\";
                     fdown.DestinationTemp = textBox1.Text + @"\temp\";
                     fdown.Filename = BinFile;
                     fdown.CheckSumFile = dlSrcDir + BinFile + ".MD5";
@@ -210,9 +213,13 @@ namespace EDIInstall5
                 }
                 else
                 {
-                    if (File.Exists(exepath + SysFile))
+                    if (File.Exists(@"C:\windows\syswow64\" + SysFile))
                     {
-                        RegSysApp(exepath + SysFile);
+                        RegSysApp(@"C:\windows\syswow64\" + SysFile);
+                    }
+                    if (File.Exists(@"C:\windows\System32\" + SysFile))
+                    {
+                        RegSysApp(@"C:\windows\System32\" + SysFile);
                     }
                 }
                 progressBar1.PerformStep();

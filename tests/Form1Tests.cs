@@ -21,6 +21,8 @@ namespace EDIInstall5.Tests
             "EDICODEDESCRIPTIONS.ADT", "EDICODEDESCRIPTIONS.ADI", "ERAADJREASONS.ADT", "ERAADJREASONS.ADI", "ERAMOAREMARKS.ADT", "ERAMOAREMARKS.ADI" };
         private static readonly string[] SysApps = { "WODFTPDLX.DLL", "WODHTTP.DLL" };
         private static readonly string ExePath = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) + "\\FenmeVex\\bin\\";
+        // Under Mono, Form1's File.Exists sees this as a file of that name in the current folder, which File.Move makes.
+        private const string SystemCopy = @"C:\windows\System32\WODHTTP.DLL";
 
         private readonly string work = Path.Combine(Path.GetTempPath(), "EDIInstall5Tests-" + Guid.NewGuid().ToString("N"));
         private readonly string updates, root, dest;
@@ -64,6 +66,7 @@ namespace EDIInstall5.Tests
         {
             form?.Dispose();
             server.Kill();
+            File.Delete(SystemCopy);
             Directory.Delete(work, true);
         }
 
@@ -78,10 +81,10 @@ namespace EDIInstall5.Tests
             Application.DoEvents();
         }
 
-        // Installs into dest, answering the EULA with its eulaButton and every message box with OK.
-        private void Install()
+        // Installs into dest, typed with the given ending, answering the EULA with its eulaButton and every message box with OK.
+        private void Install(string destEnd = @"\")
         {
-            Control<TextBox>("textBox1").Text = dest + @"\";
+            Control<TextBox>("textBox1").Text = dest + destEnd;
             using (var timer = new Timer { Interval = 100 })
             {
                 timer.Tick += (sender, e) =>
@@ -115,14 +118,16 @@ namespace EDIInstall5.Tests
             Assert.Contains("FenmeVex Root Data Path : " + root + "\\FenmeVex\\\n", Log);
         }
 
-        [Fact]
-        public void AgreeingInstallsEveryFileAndRegistersTheDlls()
+        [Theory]
+        [InlineData(@"\")]
+        [InlineData("")]
+        public void AgreeingInstallsEveryFileAndRegistersTheDlls(string destEnd)
         {
             foreach (string name in SysApps)
                 File.Delete(ExePath + name);
             Start();
 
-            Install();
+            Install(destEnd);
 
             Assert.Equal(new[] { "EULA: Test licence terms.", "Complete" }, answered.Select(a => a.Trim()));
             foreach (string name in AppList)
@@ -152,9 +157,29 @@ namespace EDIInstall5.Tests
         }
 
         [Fact]
-        public void DecliningTheEulaCancelsBeforeAnyProgramFile()
+        public void MissingSystemDllOnTheServerKeepsTheSystemCopyRegistered()
         {
-            eulaButton = "button2";
+            File.Delete(Path.Combine(updates, "WODHTTP.DLL"));
+            File.Delete(ExePath + "WODHTTP.DLL");
+            File.WriteAllText(Path.Combine(work, "old.DLL"), "old WODHTTP.DLL");
+            File.Move(Path.Combine(work, "old.DLL"), SystemCopy);
+            Start();
+
+            Install();
+
+            Assert.Contains("Unregistering " + SystemCopy + "\n", Log);
+            Assert.Contains("\t Copy failed : WODHTTP.DLL\nRegistering " + SystemCopy + "\n", Log);
+            Assert.Equal("Complete", answered.Last());
+        }
+
+        [Theory]
+        [InlineData("button2", null)]
+        [InlineData("button1", "00-00-00-00")]
+        public void DecliningOrADamagedEulaCancelsBeforeAnyProgramFile(string button, string eulaMd5)
+        {
+            eulaButton = button;
+            if (eulaMd5 != null)
+                File.WriteAllText(Path.Combine(updates, "data", "EULA.RTF.MD5"), eulaMd5);
             Start();
 
             Install();
