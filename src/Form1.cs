@@ -164,7 +164,7 @@ namespace EDIInstall5
                 }
                 progressBar1.PerformStep();
             }
-            exepath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ProgramFiles).TrimEnd(new char[0]) + "\\FenmeVex\\bin\\";
+            exepath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ProgramFiles).TrimEnd() + "\\FenmeVex\\bin\\";
             // do sysapps install.
             foreach (string SysFile in SysApps)
             {
