@@ -228,7 +228,7 @@ namespace EDIInstall5
             MessageBox.Show("Install is Complete.", "Complete", MessageBoxButtons.OK);
         }
 
-        public bool RegSysApp(string tmp)
+        public bool RegSysApp(string dllpath)
         {
             // regsvr32 "pathtofile"
 
@@ -236,11 +236,11 @@ namespace EDIInstall5
             using (System.Diagnostics.Process proc = new System.Diagnostics.Process())
             {
                 proc.StartInfo.FileName = @"C:\windows\system32\regsvr32.exe ";
-                proc.StartInfo.Arguments = "\"" + tmp + "\"";
+                proc.StartInfo.Arguments = "\"" + dllpath + "\"";
                 proc.StartInfo.UseShellExecute = false;
                 proc.StartInfo.RedirectStandardOutput = false;
                 proc.StartInfo.RedirectStandardInput = false;
-                richTextBox1.Text += "Registering " + tmp + "\n";
+                richTextBox1.Text += "Registering " + dllpath + "\n";
                 proc.Start();
                 proc.WaitForExit();
                 if (proc.ExitCode == 0)
@@ -252,7 +252,7 @@ namespace EDIInstall5
             return result;
         }
 
-        public bool UnRegSysApp(string tmp)
+        public bool UnRegSysApp(string dllpath)
         {
             // regsvr32 /u "pathtofile"
 
@@ -260,11 +260,11 @@ namespace EDIInstall5
             using (System.Diagnostics.Process proc = new System.Diagnostics.Process())
             {
                 proc.StartInfo.FileName = @"C:\windows\system32\regsvr32.exe ";
-                proc.StartInfo.Arguments = "/u \"" + tmp + "\"";
+                proc.StartInfo.Arguments = "/u \"" + dllpath + "\"";
                 proc.StartInfo.UseShellExecute = false;
                 proc.StartInfo.RedirectStandardOutput = false;
                 proc.StartInfo.RedirectStandardInput = false;
-                richTextBox1.Text += "Unregistering " + tmp + "\n";
+                richTextBox1.Text += "Unregistering " + dllpath + "\n";
                 proc.Start();
                 proc.WaitForExit();
                 if (proc.ExitCode != 0)
